@@ -1,5 +1,4 @@
 using Jalrinor.Cs;
-using Jalrinor.Excel;
 using Jalrinor.Excel.Json;
 using Jalrinor.System.Managers;
 using System.Collections.Generic;
@@ -8,8 +7,6 @@ using System;
 using LitJson;
 using Jalrinor.Events;
 using UnityEngine;
-using Jalrinor.System.UI;
-using Jalrinor.Excel.Xlsx;
 using Jalrinor.Datas.Sqlites.Orm;
 using Jalrinor.Datas.Sqlites;
 
