@@ -25,11 +25,12 @@ namespace Jalrinor.Datas.Sqlites
         }
 
         /// <summary>
-        /// Writes every public field of the row with the same UID, in the table of its own class.
+        /// Writes T's public fields to the row with the same UID, in the table of the item's own
+        /// class; a subclass's other fields stay as saved.
         /// </summary>
         public void Update<T>(T item)
         {
-            FieldInfo[] fields = item.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance);
+            FieldInfo[] fields = typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance);
             string set = string.Join(",", fields.Select(field => field.Name + "=@" + field.Name));
             Run(command =>
             {

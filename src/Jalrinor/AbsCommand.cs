@@ -1,0 +1,7 @@
+namespace Jalrinor
+{
+    public abstract class AbsCommand
+    {
+        public abstract void Execute();
+    }
+}

@@ -1,0 +1,8 @@
+using Jalrinor.Events;
+
+namespace Jalrinor.Achievements
+{
+    public abstract class AbsAchievementEvent : IEvent
+    {
+    }
+}
