@@ -7,7 +7,7 @@ public class CareerTests
     [Fact]
     public void ACareerRunsFromTheSeedToItsEndAndGoesOnFromItsSave()
     {
-        TestSetup.FreshDatabase();
+        Game.Fresh();
         BoxingSqlite sql = BoxingSqlite.GetInstance();
         Career career = sql.GetCareers()[0];
         CareerManager manager = new CareerManager(career);
@@ -31,7 +31,7 @@ public class CareerTests
         Assert.False(manager.IsAllDone());
         Assert.True(manager.IsSemiFinal());
 
-        TestSetup.WaitForWorker();
+        Game.WaitForWorker();
         CareerManager again = new CareerManager(sql.GetCareers()[0]);
         Assert.True(again.IsMatchDone());
         Assert.Equal(manager.competitor.ToString(), again.competitor.ToString());
@@ -46,7 +46,7 @@ public class CareerTests
         Assert.True(again.IsFinalDone());
         Assert.Equal(1, again.PlayerRank());
 
-        TestSetup.WaitForWorker();
+        Game.WaitForWorker();
         Player saved = sql.GetPlayer();
         Assert.Equal(9, saved.Win);
         Assert.Equal(7, saved.KO);

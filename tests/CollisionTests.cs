@@ -1,27 +1,10 @@
 using System;
-using System.IO;
 using Jalrinor.Events;
 using UnityEngine;
 using Xunit;
 
 public class CollisionTests
 {
-    private static string Output(Action action)
-    {
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return output.ToString();
-    }
-
     private static GameObject Part(string name, params Type[] components)
     {
         GameObject part = new GameObject(name);
@@ -35,6 +18,7 @@ public class CollisionTests
     [Fact]
     public void AForearmLandsOnePunchPerCooldownWithSweatAndBloodOnTheHead()
     {
+        Game.Fresh();
         SysInfoManager.SysLevelHigh = false;
         GameObject head = Part("Bip001 Head", typeof(Collider), typeof(CollisionTrigger));
         Assert.True(head.GetComponent<Collider>().isTrigger);
@@ -44,32 +28,27 @@ public class CollisionTests
         Action<CollisionTrigger.CollisionEvent> count = e => { Assert.Same(head, e.gameObject); posted++; };
         EventManager.GetInstance().Register(count);
 
-        string output = Output(() =>
+        for (int hit = 0; hit < 30; hit++)
         {
-            for (int hit = 0; hit < 30; hit++)
-            {
-                Time.time += 1;
-                head.SendMessage("OnTriggerEnter", thigh);
-                head.SendMessage("OnTriggerEnter", forearm);
-                Time.time += 0.2f;
-                head.SendMessage("OnTriggerEnter", forearm);
-            }
-        });
+            Time.time += 1;
+            head.SendMessage("OnTriggerEnter", thigh);
+            head.SendMessage("OnTriggerEnter", forearm);
+            Time.time += 0.2f;
+            head.SendMessage("OnTriggerEnter", forearm);
+        }
         EventManager.GetInstance().Unregister(count);
         Assert.Equal(30, posted);
-        Assert.Contains("Instantiate Particles/sweat", output);
-        Assert.Contains("Instantiate Particles/blood01", output);
+        Assert.True(Game.Printed("Instantiate Particles/sweat") > 0);
+        Assert.True(Game.Printed("Instantiate Particles/blood01") > 0);
 
         GameObject body = Part("Bip001 Spine", typeof(Collider), typeof(CollisionTrigger));
-        output = Output(() =>
+        int blood = Game.Printed("blood");
+        for (int hit = 0; hit < 30; hit++)
         {
-            for (int hit = 0; hit < 30; hit++)
-            {
-                Time.time += 1;
-                body.SendMessage("OnTriggerEnter", forearm);
-            }
-        });
-        Assert.DoesNotContain("blood", output);
+            Time.time += 1;
+            body.SendMessage("OnTriggerEnter", forearm);
+        }
+        Assert.Equal(blood, Game.Printed("blood"));
         SysInfoManager.SysLevelHigh = true;
         Assert.False(Part("Bip001 Head", typeof(Collider), typeof(CollisionTrigger)).GetComponent<Collider>().isTrigger);
     }
@@ -77,15 +56,13 @@ public class CollisionTests
     [Fact]
     public void TheSandbagSoundsOnEveryContactWhileSoundIsOn()
     {
+        Game.Fresh();
         GameObject bag = Part("sandbag", typeof(SandbagCollision));
-        string output = Output(() =>
-        {
-            bag.SendMessage("OnCollisionEnter", new Collision());
-            bag.SendMessage("OnCollisionEnter", new Collision());
-            SoundManager.GetInstance().soundOn = false;
-            bag.SendMessage("OnCollisionEnter", new Collision());
-            SoundManager.GetInstance().soundOn = true;
-        });
-        Assert.Equal(2, output.Split("Sound fx_sandbag").Length - 1);
+        bag.SendMessage("OnCollisionEnter", new Collision());
+        bag.SendMessage("OnCollisionEnter", new Collision());
+        SoundManager.GetInstance().soundOn = false;
+        bag.SendMessage("OnCollisionEnter", new Collision());
+        SoundManager.GetInstance().soundOn = true;
+        Assert.Equal(2, Game.Printed("Sound fx_sandbag"));
     }
 }
