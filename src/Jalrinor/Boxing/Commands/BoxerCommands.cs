@@ -137,21 +137,20 @@ namespace Jalrinor.Boxing
         public override void Execute()
         {
             GameObjectPool.GetInstance().Find("flagpanel01").active = true;
-            Debug.Log("Continent: " + Continent() + ": " + string.Join(", ", Shown().Select(nation => nation.Name)));
+            List<Nations> shown = Shown();
+            Debug.Log("Continent: " + shown[0].Continent + ": " + string.Join(", ", shown.Select(nation => nation.Name)));
         }
 
-        public static string Continent()
-        {
-            List<string> continents = BoxingSqlite.GetInstance().GetNations().Select(nation => nation.Continent).Distinct().ToList();
-            BoxingMem mem = BoxingMem.GetInstance();
-            mem.continentIndex = (mem.continentIndex % continents.Count + continents.Count) % continents.Count;
-            return continents[mem.continentIndex];
-        }
-
+        /// <summary>
+        /// The nations of the panel's continent; the continent index goes round the list.
+        /// </summary>
         public static List<Nations> Shown()
         {
-            string continent = Continent();
-            return BoxingSqlite.GetInstance().GetNations().Where(nation => nation.Continent == continent).ToList();
+            List<Nations> nations = BoxingSqlite.GetInstance().GetNations();
+            List<string> continents = nations.Select(nation => nation.Continent).Distinct().ToList();
+            BoxingMem mem = BoxingMem.GetInstance();
+            mem.continentIndex = (mem.continentIndex % continents.Count + continents.Count) % continents.Count;
+            return nations.Where(nation => nation.Continent == continents[mem.continentIndex]).ToList();
         }
     }
 
