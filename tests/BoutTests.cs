@@ -18,6 +18,28 @@ public class BoutTests
         Game.Click("btn_ss_next");
     }
 
+    /// <summary>
+    /// The career's bouts left, all won, and saved.
+    /// </summary>
+    private static void WinTheRest(Career career)
+    {
+        CareerManager manager = new CareerManager(career);
+        while (!manager.IsAllDone())
+        {
+            int opponent = manager.NextOpponentIndex();
+            if (manager.IsMatchDone())
+            {
+                manager.FightFinals(manager.PlayerIndex(), opponent, true, 0, 0);
+            }
+            else
+            {
+                manager.Fight(manager.PlayerIndex(), opponent, MatchState.MatchResult.Win, 0, 0);
+            }
+            manager.LoopForPlayer(true);
+        }
+        BoxingSqlite.GetInstance().Update(manager);
+    }
+
     [Fact]
     public void ACareerGoesFromTheMapThroughItsBoutsToItsEnd()
     {
@@ -47,21 +69,7 @@ public class BoutTests
         Assert.Equal("SelectBoxerCareer", Game.Screen);
         Assert.NotEqual("Rocco", Selector(2).Current().Name);
 
-        CareerManager manager = new CareerManager(BoxingSelectBoxerParam.Get().career);
-        while (!manager.IsAllDone())
-        {
-            int opponent = manager.NextOpponentIndex();
-            if (manager.IsMatchDone())
-            {
-                manager.FightFinals(manager.PlayerIndex(), opponent, true, 0, 0);
-            }
-            else
-            {
-                manager.Fight(manager.PlayerIndex(), opponent, MatchState.MatchResult.Win, 0, 0);
-            }
-            manager.LoopForPlayer(true);
-        }
-        BoxingSqlite.GetInstance().Update(manager);
+        WinTheRest(BoxingSelectBoxerParam.Get().career);
         Game.Click("btn_rn_next");
         Assert.Equal("CareerDone", Game.Dialog);
         Assert.Equal(CareerManager.CareerState.Win, BoxingSqlite.GetInstance().GetCareers()[0].State);
@@ -74,6 +82,23 @@ public class BoutTests
         Assert.False(new CareerManager(BoxingSqlite.GetInstance().GetCareers()[0]).IsMatchDone());
         Game.Click("btn11ranknext");
         Assert.Equal("CareerMap", Game.Screen);
+    }
+
+    [Fact]
+    public void AFinishedCareerOpensOnItsStandingsAndStartsAgainFromThere()
+    {
+        Game.Fresh();
+        WinTheRest(BoxingSqlite.GetInstance().GetCareers()[0]);
+        Game.Load("BoxingMainMenu");
+        Game.Click("btn_mm_career");
+        Game.Click("career_next");
+        Assert.Equal("SelectBoxerCareerLoop", Game.Screen);
+        Game.Click("btn_rn_restart");
+        Assert.Equal("Rocco", Selector(2).Current().Name);
+        Game.Click("fight01");
+        Game.Hit("Boxer2", "Head");
+        EngineLoop.Run(31);
+        Assert.Contains("-1,0,1,0,0", BoxingSqlite.GetInstance().GetCareers()[0].Competitor);
     }
 
     [Fact]

@@ -26,6 +26,9 @@ namespace Jalrinor.Boxing
         }
     }
 
+    /// <summary>
+    /// The chosen career's next bout, or its standings once it is all done.
+    /// </summary>
     public class CareerPlay : AbsCommand
     {
         public override void Execute()
@@ -34,7 +37,7 @@ namespace Jalrinor.Boxing
             if (career.State != CareerManager.CareerState.Unavailable)
             {
                 BoxingSelectBoxerParam param = new BoxingSelectBoxerParam();
-                param.sceneType = SceneType.Career;
+                param.sceneType = new CareerManager(career).IsAllDone() ? SceneType.CareerLoop : SceneType.Career;
                 param.career = career;
                 BoxingSceneParam.Load("BoxingSelectBoxer", param);
             }
