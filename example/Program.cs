@@ -2,7 +2,9 @@
 // clicks, text, keys and contacts, runs frames and prints what the screen holds.
 using System;
 using System.Linq;
+using System.Threading;
 using Jalrinor.Boxing;
+using Jalrinor.System.Managers;
 using Jalrinor.UI;
 using UnityEngine;
 
@@ -55,6 +57,12 @@ static class Program
             EngineLoop.Step();
             Status();
         }
+        // As the engine does when the game ends: the worker's queued saves land, then the
+        // preferences are written.
+        ManualResetEventSlim done = new ManualResetEventSlim();
+        YxThreadHandler.GetInstance().Run<object>(() => { done.Set(); return null; });
+        done.Wait();
+        BoxingPref.Save();
     }
 
     // The Nth object of that name; a name the level does not hold is a bare widget.

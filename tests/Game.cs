@@ -30,12 +30,15 @@ static class Game
     }
 
     /// <summary>
-    /// The seed's database, the run's preferences and choices anew, and a fresh log.
+    /// The seed's database, no saved preferences, the run's preferences and choices anew, and a fresh log.
     /// </summary>
     public static void Fresh()
     {
         WaitForWorker();
-        File.Delete(Path.Combine(Environment.GetEnvironmentVariable("BOXING_DATA_PATH"), "boxing.db"));
+        foreach (string file in new[] { "boxing.db", "BoxingPref.json" })
+        {
+            File.Delete(Path.Combine(Environment.GetEnvironmentVariable("BOXING_DATA_PATH"), file));
+        }
         foreach (Type type in new[] { typeof(BoxingPref), typeof(BoxingMem) })
         {
             type.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

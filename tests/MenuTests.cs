@@ -1,3 +1,4 @@
+using System.Reflection;
 using Jalrinor.Boxing;
 using Jalrinor.Events;
 using Jalrinor.Stores;
@@ -159,6 +160,22 @@ public class MenuTests
         Game.Click("closeDailyBonus");
         Assert.Equal(800, Game.Player.Coins);
         Assert.Equal(2, Game.Printed("Coins from"));
+    }
+
+    [Fact]
+    public void SavedPreferencesKeepAPaidSlotAndTheDaysBonusIntoTheNextRun()
+    {
+        Game.Fresh();
+        Game.Load("BoxingMainMenu");
+        Game.Click("btn_mm_dailybonus");
+        Game.Click("reward_day1");
+        Game.Pref.skillLocked = false;
+        BoxingPref.Save();
+        typeof(BoxingPref).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Assert.False(Game.Pref.skillLocked);
+        Game.Click("reward_day1");
+        Game.Click("reward_day2");
+        Assert.Equal(600, Game.Player.Coins);
     }
 
     [Fact]

@@ -1,10 +1,13 @@
 using System;
+using System.IO;
 using Jalrinor.Excel.Json;
+using LitJson;
+using UnityEngine;
 
 namespace Jalrinor.Boxing
 {
     /// <summary>
-    /// The player's flags and counters, kept for the run.
+    /// The player's flags and counters, kept as JSON beside boxing.db from one run to the next.
     /// </summary>
     public class BoxingPref
     {
@@ -29,13 +32,26 @@ namespace Jalrinor.Boxing
         public int dailyBonusDay;
         public DateTime dailyBonusTaken;
 
+        private static string FilePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "BoxingPref.json"); }
+        }
+
         public static BoxingPref GetInstance()
         {
             if (instance == null)
             {
-                instance = new BoxingPref();
+                instance = File.Exists(FilePath) ? JsonMapper.ToObject<BoxingPref>(File.ReadAllText(FilePath)) : new BoxingPref();
             }
             return instance;
+        }
+
+        /// <summary>
+        /// Written when the game ends, as the engine writes its preferences.
+        /// </summary>
+        public static void Save()
+        {
+            File.WriteAllText(FilePath, JsonMapper.ToJson(GetInstance()));
         }
 
         /// <summary>
