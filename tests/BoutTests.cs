@@ -161,10 +161,14 @@ public class BoutTests
     public void FightsSpendEnergyAndTheFinalStatsLeadOn()
     {
         Game.Fresh();
-        QuickPlay();
+        Game.Load("BoxingMainMenu");
+        Game.Click("btn_mm_quickplay");
+        Game.Click("arrows01r");
+        Game.Click("btn_ss_next");
         Game.Pref.energyCurrent = 1;
         Game.Click("fight01");
         Assert.Equal("BoxingPlaying", Game.Level);
+        Assert.Equal(1, Game.Printed("Rocco vs Diego, 1 x 30 s, Arena"));
         Assert.Equal(0, Game.Pref.energyCurrent);
         EngineLoop.Run(31);
         Assert.Equal("SelectBoxerFinalStats", Game.Screen);
@@ -180,6 +184,11 @@ public class BoutTests
         Game.Click("fight01");
         Assert.Equal("Energy", Game.Dialog);
         Assert.Equal(2, Game.Pref.playedCount);
+        Game.Click("close_energy");
+        Game.Pref.energyCurrent = 1;
+        Game.Click("fight01");
+        Assert.Equal(3, Game.Printed(", Arena"));
+        EngineLoop.Run(31);
         Game.Click("btn11finalstats");
         Assert.Equal("BoxingMainMenu", Game.Level);
     }

@@ -20,11 +20,12 @@ public class BoxerTests
         Game.Load("BoxingMainMenu");
         Game.Click("btn_mm_profile");
         Assert.Equal("BoxerProfile", Game.Screen);
+        Assert.Equal(1, Game.Printed("Profile: Ali"));
         Game.Click("inv_arrows3");
         Assert.Equal(1, Game.Printed("Profile: Rocco"));
         Game.Click("arrows2");
         Game.Click("arrows2");
-        Assert.Equal(2, Game.Printed("Profile: Ali"));
+        Assert.Equal(3, Game.Printed("Profile: Ali"));
         Game.Click("beltframe01");
         Assert.Equal(1, Game.Printed("Profile: Titan"));
         Game.Click("addexp01");
@@ -91,7 +92,7 @@ public class BoxerTests
         Assert.False(Game.Find("flagpanel01").active);
         Game.Click("arrows2continent");
         Game.Click("arrows2continent");
-        Assert.Equal(1, Game.Printed("Continent: Asia: Japan, Philippines"));
+        Assert.Equal(1, Game.Printed("Continent: Asia: Japan"));
 
         Game.Click("next02");
         Assert.Equal("BoxerChoose", Game.Screen);

@@ -15,6 +15,5 @@ INSERT INTO Career VALUES
  ('1', 'Rookie League', '1,2,3,4,5,6,7', '', '', '', 0),
  ('2', 'Pro League', '8,9,10,11,12,13,14', '', '', '', 1);
 INSERT INTO Nations VALUES
- ('1', 'USA', 'America'), ('2', 'Mexico', 'America'), ('3', 'Ghana', 'Africa'),
- ('4', 'Nigeria', 'Africa'), ('5', 'Japan', 'Asia'), ('6', 'Philippines', 'Asia');
+ ('1', 'USA', 'America'), ('3', 'Ghana', 'Africa'), ('5', 'Japan', 'Asia');
 INSERT INTO Scene VALUES ('1', 'Gym Ring', 0), ('2', 'Arena', 0), ('3', 'Stadium', 1);

@@ -24,7 +24,7 @@ namespace Jalrinor.Boxing
             timer.timeLeft = param.rounds * param.roundTime;
             timer.isRunning = true;
             fighting = true;
-            Debug.Log(param.boxer1.Name + " vs " + param.boxer2.Name + ", " + param.rounds + " x " + param.roundTime + " s");
+            Debug.Log(param.boxer1.Name + " vs " + param.boxer2.Name + ", " + param.rounds + " x " + param.roundTime + " s, " + param.scene.Name);
         }
 
         void OnDestroy()

@@ -55,6 +55,8 @@ namespace Jalrinor.Boxing
                 case CharacterName.SelectBoxerQuickPlay:
                 case CharacterName.SelectBoxerCareer:
                     return new SelectBoxerCharc(name);
+                case CharacterName.BoxerProfile:
+                    return new ProfileCharc(name);
                 case CharacterName.SelectBoxerCareerLoop:
                 case CharacterName.SelectBoxerRank:
                     return new StandingsCharc(name);
@@ -187,6 +189,21 @@ namespace Jalrinor.Boxing
                 player1.Fill(new List<BoxerInfo> { manager.Player() }, 0);
                 player2.Fill(new List<BoxerInfo> { manager.NextOpponent() }, 0);
             }
+        }
+    }
+
+    /// <summary>
+    /// The profile shows its entry when it opens.
+    /// </summary>
+    public class ProfileCharc : Character
+    {
+        public ProfileCharc(string name) : base(name)
+        {
+        }
+
+        public override void OnShow(object info)
+        {
+            new ProfileChoose(BoxingMem.GetInstance().profileIndex).Execute();
         }
     }
 
