@@ -302,6 +302,8 @@ public class CareerManager
         competitor = new Competitor(boxers);
         matchState = new MatchState(boxers.Length + 1);
         finals = new Promotion();
+        matchState.onFight += OnFight;
+        finals.onFight += OnFightFinals;
 
         BoxingSqlite.GetInstance().Update(this);
     }

@@ -100,7 +100,7 @@ public class MatchState : IColumnParser
         for (int index = playerIndex + 1; index < playerCount - 1; index++)
         {
             int matchIndex = MatchIndex(playerIndex, index);
-            if (!InvalidMatch(matchIndex) && matchResult[matchIndex] != MatchResult.NONE)
+            if (!InvalidMatch(matchIndex) && matchResult[matchIndex] == MatchResult.NONE)
             {
                 return index;
             }
@@ -150,7 +150,7 @@ public class MatchState : IColumnParser
             for (int index = playerIndex + 1; index < playerCount - 1; index++)
             {
                 int matchIndex = MatchIndex(playerIndex, index);
-                if (!InvalidMatch(matchIndex) && matchResult[matchIndex] != MatchResult.NONE)
+                if (!InvalidMatch(matchIndex) && matchResult[matchIndex] == MatchResult.NONE)
                 {
                     return index;
                 }

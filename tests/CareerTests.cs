@@ -56,5 +56,9 @@ public class CareerTests
 
         again.Reset();
         Assert.False(new CareerManager(sql.GetCareers()[0]).IsMatchDone());
+        // The reset career goes on in the same manager: its simulated bouts are scored, not only drawn.
+        again.Fight(player, again.NextOpponentIndex(), MatchState.MatchResult.Win, 0, 0);
+        again.LoopForPlayer(true);
+        Assert.True(again.competitor.competitors.Sum(c => c.win + c.lose + c.draw) > 2);
     }
 }
