@@ -786,7 +786,7 @@ public class BoxingUIHandler : UIHandler
 
             #region Playing.
 
-            case "paus\u0001e_playing":
+            case "pause_playing":
             case "pause_bg":
                 // The same conditions as the back key pause. A tap while the timer is stopped or
                 // time is frozen is consumed but does nothing.

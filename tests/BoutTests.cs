@@ -223,7 +223,8 @@ public class BoutTests
 
         Game.Click("fight02");
         Game.Hit("Boxer2", "Head");
-        Game.Click("pause_bg");
+        Game.Click("pause_playing");
+        Assert.Equal("PlayingPause", Game.Screen);
         Game.Click("btn_restart_playing");
         Assert.Equal(1, Time.timeScale);
         Game.Hit("Boxer2", "Head");
